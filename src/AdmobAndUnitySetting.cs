@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ClassAdmob
+{
+    public bool IsTest;
+    public string AppId;
+    public string BannerId;
+    public string InterstitialId;
+    public string InterstitialSplashId;
+    public string RewardedVideoId;
+}
+
+[System.Serializable]
+public class ClassUnity
+{
+    public bool IsTest;
+    public string AppId;
+    /// <summary>
+    /// Defaults to the same zone name as ProductInfo.UnityRewardedZone, so unset inspector values
+    /// still match.
+    /// </summary>
+    public string RewardedZone = "rewardedVideo";
+}
