@@ -69,11 +69,11 @@ public class AdHandler : MonoBehaviour, IPointerClickHandler
     #endregion
 
     /// <summary>
-    /// Every trigger type calls this method, which currently does nothing.
+    /// Every trigger type calls this method, which runs Action after ActionDelay seconds.
     /// </summary>
     void PerformAction()
     {
-
+        Invoke("Action", ActionDelay);
     }
     void Action()
     {
@@ -111,12 +111,19 @@ public class AdHandler : MonoBehaviour, IPointerClickHandler
         else if (AdType == AdTypes.InterstitialSplash)
             AdsManager.Instance.FncShowInterstitialSplash(IncludedAdNetworks);
         else if (AdType == AdTypes.Rewarded)
+        {
+            AdsManager.Instance.RewardedAdCallback = RewardCallbackHandler;
             AdsManager.Instance.FncShowRewarded(IncludedAdNetworks);
+        }
     }
 
 
+    /// <summary>
+    /// The reward events run only for an ad that was watched to the end.
+    /// </summary>
     private void RewardCallbackHandler(string result)
     {
-
+        if (result == "Finished")
+            RewardEventCallbackFunctions.Invoke();
     }
 }

@@ -22,3 +22,8 @@ public class ClassUnity
     /// </summary>
     public string RewardedZone = "rewardedVideo";
 }
+
+public enum AdNetworks { Admob, Unity }
+public enum AdTypes { Banner, Interstitial, InterstitialSplash, Rewarded }
+public enum BannerPositions { Top, Bottom }
+public enum BannerActions { Show, Hide, Destroy }

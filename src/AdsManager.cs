@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using UnityEngine.SceneManagement;
+using UnityEngine.Advertisements;
+using GoogleMobileAds.Api;
 
 
 public class AdsManager : GenericSingleton<AdsManager>
@@ -12,6 +14,11 @@ public class AdsManager : GenericSingleton<AdsManager>
 	public ClassUnity ClsUnity;
 
 	public List<AdNetworks> IncludedAdNetworks = new List<AdNetworks>();
+
+	/// <summary>
+	/// Handed the result ("Finished", "Skipped" or "Failed") of the rewarded ad that was asked for.
+	/// </summary>
+	public Action<string> RewardedAdCallback;
 
 	private bool isRewardedAdFinished;
 	private delegate void DelegateShowBanner();
@@ -24,6 +31,11 @@ public class AdsManager : GenericSingleton<AdsManager>
 	private DelegateShowRewarded delegateShowRewarded;
 	private bool isAdmobBannerLoaded;
 	private float mainMenuLoadDelay = 2f;
+	private AdRequest request;
+	private BannerView bannerView;
+	private InterstitialAd interstitial;
+	private InterstitialAd interstitialSplash;
+	private RewardBasedVideoAd rewardBasedVideo;
 
 
 	[ContextMenu("Get Ad-Ids (ProdcutInfo)")]
@@ -76,6 +88,10 @@ public class AdsManager : GenericSingleton<AdsManager>
 					ClsAdmob.InterstitialSplashId = "ca-app-pub-3940256099942544/1033173712";
 					ClsAdmob.RewardedVideoId = "ca-app-pub-3940256099942544/5224354917";
 				}
+				MobileAds.Initialize(ClsAdmob.AppId);
+				RequestAdmobInterstitial();
+				RequestAdmobInterstitialSplash();
+				RequestAdmobRewardBasedVideo();
 			}
 			else if (IncludedAdNetworks[i] == AdNetworks.Unity)
 			{
@@ -89,6 +105,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 					}
 					ClsUnity.RewardedZone = "rewardedVideo";
 				}
+				Advertisement.Initialize(ClsUnity.AppId, ClsUnity.IsTest);
 			}
 		}
 	}
@@ -136,6 +153,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 		// FncRequestBanner.
 		if (delegateShowBanner == new DelegateShowBanner(RequestAdmobBanner))
 		{
+			ShowAdmobBanner();
 		}
 	}
 	public void FncHideBanner()
@@ -161,12 +179,14 @@ public class AdsManager : GenericSingleton<AdsManager>
 	{
 		if (delegateShowBanner == new DelegateShowBanner(RequestAdmobBanner))
 		{
+			bannerView.SetPosition(AdPosition.Top);
 		}
 	}
 	public void FncShowBannerAtBottom()
 	{
 		if (delegateShowBanner == new DelegateShowBanner(RequestAdmobBanner))
 		{
+			bannerView.SetPosition(AdPosition.Bottom);
 		}
 	}
 
@@ -317,37 +337,67 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	private void CreateAdRequest()
 	{
+		request = new AdRequest.Builder().Build();
+	}
+	/// <summary>
+	/// Registers an ad's handlers and loads it with a new request.
+	/// </summary>
+	private void LoadAdmobAd(Ad ad, EventHandler<EventArgs> loaded, EventHandler<string> failedToLoad, EventHandler<EventArgs> opened, EventHandler<EventArgs> closed, EventHandler<EventArgs> leftApplication)
+	{
+		ad.OnAdLoaded += loaded;
+		ad.OnAdFailedToLoad += failedToLoad;
+		ad.OnAdOpened += opened;
+		ad.OnAdClosed += closed;
+		ad.OnAdLeftApplication += leftApplication;
+		CreateAdRequest();
+		ad.LoadAd(request);
 	}
 	private void RequestAdmobBanner()
 	{
+		bannerView = new BannerView(ClsAdmob.BannerId, AdPosition.Bottom);
+		LoadAdmobAd(bannerView, HandleAdLoaded, HandleAdFailedToLoad, HandleAdOpened, HandleAdClosed, HandleAdLeftApplication);
 	}
 	private void RequestAdmobInterstitial()
 	{
+		interstitial = new InterstitialAd(ClsAdmob.InterstitialId);
+		LoadAdmobAd(interstitial, HandleInterstitialLoaded, HandleInterstitialFailedToLoad, HandleInterstitialOpened, HandleInterstitialClosed, HandleInterstitialLeftApplication);
 	}
 	private void RequestAdmobInterstitialSplash()
 	{
+		interstitialSplash = new InterstitialAd(ClsAdmob.InterstitialSplashId);
+		LoadAdmobAd(interstitialSplash, HandleInterstitialSplashLoaded, HandleInterstitialSplashFailedToLoad, HandleInterstitialSplashOpened, HandleInterstitialSplashClosed, HandleInterstitialSplashLeftApplication);
 	}
 	private void RequestAdmobRewardBasedVideo()
 	{
+		rewardBasedVideo = new RewardBasedVideoAd(ClsAdmob.RewardedVideoId);
+		rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+		rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+		LoadAdmobAd(rewardBasedVideo, HandleRewardBasedVideoLoaded, HandleRewardBasedVideoFailedToLoad, HandleRewardBasedVideoOpened, HandleRewardBasedVideoClosed, HandleRewardBasedVideoLeftApplication);
 	}
 
 	private void HideAdmobBanner()
 	{
+		bannerView.Hide();
 	}
 	private void DestroyAdmobBanner()
 	{
+		bannerView.Destroy();
 	}
 	private void ShowAdmobBanner()
 	{
+		bannerView.Show();
 	}
 	private void ShowAdmobInterstitial()
 	{
+		interstitial.Show();
 	}
 	private void ShowAdmobInterstitialSplash()
 	{
+		interstitialSplash.Show();
 	}
 	private void ShowAdmobRewardBasedVideo()
 	{
+		rewardBasedVideo.Show();
 	}
 
 	#region Admob
@@ -363,6 +413,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	public void HandleAdFailedToLoad(object sender, string args)
 	{
+		MonoBehaviour.print("HandleAdFailedToLoad event received with message: " + args);
 	}
 
 	public void HandleAdOpened(object sender, EventArgs args)
@@ -387,6 +438,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	public void HandleInterstitialFailedToLoad(object sender, string args)
 	{
+		MonoBehaviour.print("HandleInterstitialFailedToLoad event received with message: " + args);
 	}
 
 	public void HandleInterstitialOpened(object sender, EventArgs args)
@@ -412,6 +464,8 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	public void HandleInterstitialSplashFailedToLoad(object sender, string args)
 	{
+		MonoBehaviour.print("HandleInterstitialFailedToLoad event received with message: " + args);
+		StartCoroutine(LoadSceneMainMenu());
 	}
 
 	public void HandleInterstitialSplashOpened(object sender, EventArgs args)
@@ -423,6 +477,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 	{
 		MonoBehaviour.print("HandleInterstitialClosed event received");
 		RequestAdmobInterstitial();
+		StartCoroutine(LoadSceneMainMenu());
 	}
 
 	public void HandleInterstitialSplashLeftApplication(object sender, EventArgs args)
@@ -437,6 +492,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	public void HandleRewardBasedVideoFailedToLoad(object sender, string args)
 	{
+		MonoBehaviour.print("HandleRewardBasedVideoFailedToLoad event received with message: " + args);
 	}
 
 	public void HandleRewardBasedVideoOpened(object sender, EventArgs args)
@@ -449,12 +505,21 @@ public class AdsManager : GenericSingleton<AdsManager>
 		MonoBehaviour.print("HandleRewardBasedVideoStarted event received");
 	}
 
+	/// <summary>
+	/// The result is Finished only when the reward was earned before the video closed.
+	/// </summary>
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
+		MonoBehaviour.print("HandleRewardBasedVideoClosed event received");
+		RewardedAdCallback?.Invoke(isRewardedAdFinished ? "Finished" : "Skipped");
+		isRewardedAdFinished = false;
+		RequestAdmobRewardBasedVideo();
 	}
 
 	public void HandleRewardBasedVideoRewarded(object sender, string args)
 	{
+		MonoBehaviour.print("HandleRewardBasedVideoRewarded event received for " + args);
+		isRewardedAdFinished = true;
 	}
 
 	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
@@ -470,14 +535,20 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	private void ShowUnityInterstitial()
 	{
+		StartCoroutine(ShowAdWhenReady());
 	}
 	private void ShowUnityRewarded()
 	{
+		ShowRewardedAd();
 	}
 
 	private IEnumerator ShowAdWhenReady()
 	{
-		yield return null;
+		while (!Advertisement.IsReady())
+		{
+			yield return null;
+		}
+		ShowUnityAd();
 	}
 
 	/// <summary>
@@ -489,6 +560,8 @@ public class AdsManager : GenericSingleton<AdsManager>
 		{
 			zone = null;
 		}
+		Advertisement.Show(zone);
+		StartCoroutine(WaitForAd());
 	}
 
 	/// <summary>
@@ -506,10 +579,12 @@ public class AdsManager : GenericSingleton<AdsManager>
 
 	public void ShowRewardedAd()
 	{
+		Advertisement.Show(ClsUnity.RewardedZone, UnityAdCallbackHandleShowResult);
 	}
 
 	private void UnityAdCallbackHandleShowResult(string result)
 	{
+		RewardedAdCallback?.Invoke(result);
 	}
 
 	#endregion Unity

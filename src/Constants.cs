@@ -117,3 +117,17 @@ public class LevelList : ScriptableObject
 	public Sprite       levelLockedSprite;
 	public Sprite       missionLockedSprite;
 }
+
+/// <summary>
+/// The missions of one level; a Level points at its MissionList.
+/// </summary>
+[CreateAssetMenu(fileName = "Mission List", menuName = "Levels/MissionList")]
+public class MissionList : ScriptableObject
+{
+	public List<Mission> missions = new List<Mission>();
+}
+
+[Serializable]
+public class Mission
+{
+}

@@ -6,16 +6,16 @@ public class OpenLinks : MonoBehaviour
 	public void RateUs()
 	{
 			// Each button opens a fixed store or web page through the platform's default handler.
-			Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.app");
+			Application.OpenURL(ProductInfo.LinkRateUs);
 	}
 	public void OpenMoreGames()
 	{
-		Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
+		Application.OpenURL(ProductInfo.LinkMoreGames);
 	}
 	
 	public void PrivacyPolicy()
 	{
-		Application.OpenURL("https://privacy.example/policy");
+		Application.OpenURL(ProductInfo.LinkPrivacyPolicy);
 	}
 
 }

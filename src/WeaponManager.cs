@@ -132,27 +132,27 @@ public class WeaponManager : MonoBehaviour
                 // if the button is button current selected weapon
                 if (i == activeWeapon)
                 {
-                    // With a current icon set, UpdateUI changes only its own local sprite, so the
-                    // label text is not set here.
-                    UpdateUI(t, "当前", b.image.sprite, weaponList.weaponCurrentIcon);
+                    // With a current icon set, UpdateUI shows that icon instead, so the label text
+                    // is not set here.
+                    UpdateUI(t, "当前", b.image, weaponList.weaponCurrentIcon);
                 }
                 // the its svaed weapon and user locked it
                 else
                 {
-                    UpdateUI(t, weaponList.weapons[i].weaponName, b.image.sprite, weaponList.weaponCurrentIcon);
+                    UpdateUI(t, weaponList.weapons[i].weaponName, b.image, weaponList.weaponUnlockedIcon);
                 }
             }
             // if weapon not owned
             else
             {
-                UpdateUI(t, "未解锁", b.image.sprite, weaponList.weaponLockedIcon);
+                UpdateUI(t, "未解锁", b.image, weaponList.weaponLockedIcon);
             }
 
 
             // adding lisenter so that when player perform click event this method get calld where parameter index
             // is index of clicked button, text reference, and image reference.
             b.onClick.AddListener( ()
-                => OnStoreItemSelect( current,t,b.image.sprite) 
+                => OnStoreItemSelect( current,t,b.image) 
                 );
         }
     }
@@ -163,7 +163,7 @@ public class WeaponManager : MonoBehaviour
     /// <param name="index">index of button at which player perform the action</param>
     /// <param name="t">Text reference</param>
     /// <param name="s">Image reference</param>
-    private void OnStoreItemSelect(int index,Text t,Sprite s)
+    private void OnStoreItemSelect(int index,Text t,Image s)
     {
         
         selectedWeapon = index;
@@ -219,10 +219,10 @@ public class WeaponManager : MonoBehaviour
     /// </summary>
     /// <param name="t">animators Text reference</param>
     /// <param name="text">text to be displayed</param>
-    /// <param name="imageSprite">image component sprite</param>
+    /// <param name="imageSprite">image component that shows the sprite</param>
     /// <param name="weaponStatusSprite">weapon status sprite i.e current weapon or unclocked or lucked</param>
     /// <remarks>if weapon weaponCurrentIcon is empty then only text is being update</remarks>
-    private void UpdateUI(Text t,string text,Sprite imageSprite,Sprite weaponStatusSprite)
+    private void UpdateUI(Text t,string text,Image imageSprite,Sprite weaponStatusSprite)
     {
         // The text is written only when no current icon is configured in the weapon list.
         if (weaponList.weaponCurrentIcon == null)
@@ -231,8 +231,7 @@ public class WeaponManager : MonoBehaviour
         }
         else
         {
-            // This assigns a parameter copy, so the button's sprite itself is not changed.
-            imageSprite = weaponStatusSprite;
+            imageSprite.sprite = weaponStatusSprite;
         }
     }
 
@@ -334,6 +333,9 @@ public class WeaponManager : MonoBehaviour
         // decreament the cash
         SaveManager.Instance.state.cash -= weaponList.weapons[selectedWeapon].weaponCost;
 
+        // update the previos text
+        SetPreviousButton(selectedWeapon);
+
         //updating current weapon
         activeWeapon = selectedWeapon;
 
@@ -347,13 +349,10 @@ public class WeaponManager : MonoBehaviour
         ButtonState(activeWeapon);
 
         //update ui both text and image
-        Sprite imageSprite = weaponContentTransform.GetChild(selectedWeapon).GetComponent<Image>().sprite;
+        Image imageSprite = weaponContentTransform.GetChild(selectedWeapon).GetComponent<Image>();
         // Looks the button up again by the selected index, which ties child order to weapon order.
         Text textText = weaponContentTransform.GetChild(selectedWeapon).GetComponentInChildren<Text>();
         UpdateUI(textText, "当前!", imageSprite, weaponList.weaponCurrentIcon);
-
-        // update the previos text
-        SetPreviousButton(selectedWeapon);
 
         //saving all the updated value
         SaveManager.Instance.Save();
@@ -370,6 +369,9 @@ public class WeaponManager : MonoBehaviour
         // decreament the cash
         SaveManager.Instance.state.cash -= weaponList.weapons[1].weaponCost;
 
+        // update the previos text
+        SetPreviousButton(1);
+
         //updating current weapon
         activeWeapon = 1;
 
@@ -383,12 +385,9 @@ public class WeaponManager : MonoBehaviour
         ButtonState(activeWeapon);
 
         //update ui both text and image
-        Sprite imageSprite = weaponContentTransform.GetChild(1).GetComponent<Image>().sprite;
+        Image imageSprite = weaponContentTransform.GetChild(1).GetComponent<Image>();
         Text textText = weaponContentTransform.GetChild(1).GetComponentInChildren<Text>();
         UpdateUI(textText, "当前!", imageSprite, weaponList.weaponCurrentIcon);
-
-        // update the previos text
-        SetPreviousButton(1);
 
         //saving all the updated value
         SaveManager.Instance.Save();
