@@ -28,7 +28,6 @@ namespace GoogleMobileAds.Api
 
         protected Ad(string adUnitId) { this.adUnitId = adUnitId; }
         protected void Print(string what) => Console.WriteLine($"Admob {GetType().Name} {adUnitId}: {what}");
-        public bool IsLoaded() => loaded;
 
         public virtual void LoadAd(AdRequest request)
         {

@@ -5,13 +5,19 @@ using Xunit;
 
 public class SettingsTests : SceneTest
 {
+    static SettingsManager OpenSettings(float volume, float sensitivity)
+    {
+        SaveManager.Instance.state.volume = volume;
+        SaveManager.Instance.state.weaponSensitivity = sensitivity;
+        var settings = ExampleScene.Build(ExampleScene.Settings);
+        Engine.Step();
+        return settings;
+    }
+
     [Fact]
     public void BarsShowTheSaveAndButtonsMoveAndSaveThem()
     {
-        SaveManager.Instance.state.volume = 0.5f;
-        SaveManager.Instance.state.weaponSensitivity = 0.3f;
-        var settings = ExampleScene.Build(ExampleScene.Settings);
-        Engine.Step();
+        var settings = OpenSettings(0.5f, 0.3f);
         Assert.Equal(0.5f, settings.volumeSlider.fillAmount);
         Assert.Equal(0.3f, settings.sensitivitySlider.fillAmount);
 
@@ -27,10 +33,7 @@ public class SettingsTests : SceneTest
     [Fact]
     public void BarsStayWithinTheirBounds()
     {
-        SaveManager.Instance.state.volume = 0.95f;
-        SaveManager.Instance.state.weaponSensitivity = 0.25f;
-        var settings = ExampleScene.Build(ExampleScene.Settings);
-        Engine.Step();
+        var settings = OpenSettings(0.95f, 0.25f);
         settings.IncreaseVolume();
         settings.DecreaseSensitivity();
         settings.DecreaseSensitivity();
