@@ -38,7 +38,7 @@ namespace UnityEngine
         {
             for (var t = from.GetType(); t != stop; t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0)
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false))
                         f.SetValue(to, Copy(f.GetValue(from), map));
         }
 
