@@ -35,8 +35,7 @@ public class AdHandler : MonoBehaviour, IPointerClickHandler
 
     void OnEnable()
     {
-        // Only fires on enable when persistent reward callbacks are assigned in the inspector.
-        if (RewardEventCallbackFunctions != null && RewardEventCallbackFunctions.GetPersistentEventCount() > 0 && ActionType == ActionTypes.OnEnable)
+        if (ActionType == ActionTypes.OnEnable)
         {
             PerformAction();
         }

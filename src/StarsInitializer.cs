@@ -20,6 +20,8 @@ public class StarsInitializer : Singleton<StarsInitializer>
                      // grabing all child star objects 
         for (int i = 0; i < starsObject.Length; i++)
         {
+            // An empty slot is skipped here and reported by EnableStars.
+            if (starsObject[i] == null) continue;
             this.starsObject[i].GetComponent<Stars>().GrabChildObjects();
             // All stars are hidden first, so only the saved number is shown again afterwards.
             this.starsObject[i].GetComponent<Stars>().DisableStars();
@@ -120,6 +122,7 @@ public class StarsInitializer : Singleton<StarsInitializer>
         // across levels.
         for(int i = 0; i < temp.Length; i++)
         {
+            if (starsObject[i] == null) continue;
             this.starsObject[i].GetComponent<Stars>().ActivateStars(temp[i]);
         }
         

@@ -132,8 +132,7 @@ public class WeaponManager : MonoBehaviour
                 // if the button is button current selected weapon
                 if (i == activeWeapon)
                 {
-                    // With a current icon set, UpdateUI shows that icon instead, so the label text
-                    // is not set here.
+                    // With a current icon set, UpdateUI shows that icon beside the label text.
                     UpdateUI(t, "当前", b.image, weaponList.weaponCurrentIcon);
                 }
                 // the its svaed weapon and user locked it
@@ -224,12 +223,9 @@ public class WeaponManager : MonoBehaviour
     /// <remarks>if weapon weaponCurrentIcon is empty then only text is being update</remarks>
     private void UpdateUI(Text t,string text,Image imageSprite,Sprite weaponStatusSprite)
     {
-        // The text is written only when no current icon is configured in the weapon list.
-        if (weaponList.weaponCurrentIcon == null)
-        {
-            t.text = text;
-        }
-        else
+        t.text = text;
+        // The status sprite is shown as well when a current icon is configured in the weapon list.
+        if (weaponList.weaponCurrentIcon != null)
         {
             imageSprite.sprite = weaponStatusSprite;
         }
@@ -304,10 +300,10 @@ public class WeaponManager : MonoBehaviour
     /// <param name="currentIndex">current locked but owned weapon</param>
     private void SetPreviousButton(int currentIndex)
     {
-        // Must run before activeWeapon is updated, so it can still reset the old button's label.
+        // Must run before activeWeapon is updated, so it can still reset the old button's label and icon.
         if (activeWeapon == currentIndex) return;
         weaponContentTransform.GetChild(currentIndex).GetComponentInChildren<Text>().text = "当前!";
-       weaponContentTransform.GetChild(activeWeapon).GetComponentInChildren<Text>().text = weaponList.weapons[activeWeapon].weaponName;
+       UpdateUI(weaponContentTransform.GetChild(activeWeapon).GetComponentInChildren<Text>(), weaponList.weapons[activeWeapon].weaponName, weaponContentTransform.GetChild(activeWeapon).GetComponent<Image>(), weaponList.weaponUnlockedIcon);
         
     }
     /// <summary>

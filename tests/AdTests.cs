@@ -207,7 +207,7 @@ public class AdTests : SceneTest
     [Theory]
     [InlineData(AdHandler.ActionTypes.None, true, 0)]
     [InlineData(AdHandler.ActionTypes.OnEnable, true, 1)]
-    [InlineData(AdHandler.ActionTypes.OnEnable, false, 0)]
+    [InlineData(AdHandler.ActionTypes.OnEnable, false, 1)]
     [InlineData(AdHandler.ActionTypes.OnDisable, true, 1)]
     public void TriggersRunTheActionAsTheirTypeSays(AdHandler.ActionTypes trigger, bool rewardCallback, int runs)
     {

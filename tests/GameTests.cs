@@ -92,8 +92,10 @@ public class StoreTests : SceneTest
         var list = store.weaponList;
         var icons = Enumerable.Range(0, 3).Select(i => store.weaponContentTransform.GetChild(i).GetComponent<Image>().sprite).ToArray();
         Assert.Equal(new[] { list.weaponCurrentIcon, list.weaponLockedIcon, list.weaponUnlockedIcon }, icons);
+        Assert.Equal(new[] { "当前", "未解锁", "Eagle" }, Enumerable.Range(0, 3).Select(i => Label(store, i)));
         Click(store, 2);
         Assert.Same(list.weaponCurrentIcon, store.weaponContentTransform.GetChild(2).GetComponent<Image>().sprite);
+        Assert.Same(list.weaponUnlockedIcon, store.weaponContentTransform.GetChild(0).GetComponent<Image>().sprite);
     }
 
     [Fact]
