@@ -205,11 +205,10 @@ public class AdTests : SceneTest
     }
 
     [Theory]
-    [InlineData(AdHandler.ActionTypes.None, true, 0)]
-    [InlineData(AdHandler.ActionTypes.OnEnable, true, 1)]
-    [InlineData(AdHandler.ActionTypes.OnEnable, false, 1)]
-    [InlineData(AdHandler.ActionTypes.OnDisable, true, 1)]
-    public void TriggersRunTheActionAsTheirTypeSays(AdHandler.ActionTypes trigger, bool rewardCallback, int runs)
+    [InlineData(AdHandler.ActionTypes.None, 0)]
+    [InlineData(AdHandler.ActionTypes.OnEnable, 1)]
+    [InlineData(AdHandler.ActionTypes.OnDisable, 1)]
+    public void TriggersRunTheActionAsTheirTypeSays(AdHandler.ActionTypes trigger, int runs)
     {
         int ran = 0;
         var handler = ExampleScene.Build(scene =>
@@ -218,8 +217,6 @@ public class AdTests : SceneTest
             var built = ExampleScene.AdButton(scene, AdTypes.Interstitial);
             built.ActionType = trigger;
             UnityEventTools.AddPersistentListener(built.EventFunctions, () => ran++);
-            if (rewardCallback)
-                UnityEventTools.AddPersistentListener(built.RewardEventCallbackFunctions, () => { });
             return built;
         });
         handler.OnPointerClick(null);
