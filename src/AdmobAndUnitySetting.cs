@@ -17,10 +17,9 @@ public class ClassUnity
     public bool IsTest;
     public string AppId;
     /// <summary>
-    /// Defaults to the same zone name as ProductInfo.UnityRewardedZone, so unset inspector values
-    /// still match.
+    /// Defaults to ProductInfo.UnityRewardedZone, so unset inspector values still match.
     /// </summary>
-    public string RewardedZone = "rewardedVideo";
+    public string RewardedZone = ProductInfo.UnityRewardedZone;
 }
 
 public enum AdNetworks { Admob, Unity }

@@ -41,12 +41,12 @@ public class AdsManager : GenericSingleton<AdsManager>
 	[ContextMenu("Get Ad-Ids (ProdcutInfo)")]
 	public void FncGetAdIdsFromProductInfo()
 	{
-		ClsAdmob.AppId = "YOUR_ADMOB_APP_ID";
-		ClsAdmob.BannerId = "YOUR_ADMOB_BANNER_ID";
-		ClsAdmob.InterstitialId = "YOUR_ADMOB_INTERSTITIAL_ID";
-		ClsAdmob.InterstitialSplashId = "YOUR_ADMOB_INTERSTITIAL_SPLASH_ID";
-		ClsAdmob.RewardedVideoId = "YOUR_ADMOB_REWARDED_VIDEO_ID";
-		ClsUnity.AppId = "";
+		ClsAdmob.AppId = ProductInfo.AdmobAppId;
+		ClsAdmob.BannerId = ProductInfo.AdmobBannerId;
+		ClsAdmob.InterstitialId = ProductInfo.AdmobInterstitialId;
+		ClsAdmob.InterstitialSplashId = ProductInfo.AdmobInterstitialSplashId;
+		ClsAdmob.RewardedVideoId = ProductInfo.AdmobRewardedVideoId;
+		ClsUnity.AppId = ProductInfo.UnityAppId;
 	}
 	/// <summary>
 	/// The holder object is kept across scene loads. If a second child sits under it, the child at
@@ -103,7 +103,7 @@ public class AdsManager : GenericSingleton<AdsManager>
 					{
 						ClsUnity.AppId = "33675";
 					}
-					ClsUnity.RewardedZone = "rewardedVideo";
+					ClsUnity.RewardedZone = ProductInfo.TestUnityRewardedZone;
 				}
 				Advertisement.Initialize(ClsUnity.AppId, ClsUnity.IsTest);
 			}

@@ -31,8 +31,8 @@ public class ProductInfo
     //Unity Ads ID
     public const string UnityAppId = "";
     /// <summary>
-    /// Keep equal to ClassUnity's default RewardedZone and TestUnityRewardedZone, so test and live
-    /// builds ask for the same zone.
+    /// Keep equal to TestUnityRewardedZone, so test and live builds ask for the same zone.
+    /// ClassUnity's RewardedZone defaults to it.
     /// </summary>
     public const string UnityRewardedZone = "rewardedVideo";
 
