@@ -22,9 +22,9 @@ public class StarsInitializer : Singleton<StarsInitializer>
         {
             // An empty slot is skipped here and reported by EnableStars.
             if (starsObject[i] == null) continue;
-            this.starsObject[i].GetComponent<Stars>().GrabChildObjects();
+            this.starsObject[i].GrabChildObjects();
             // All stars are hidden first, so only the saved number is shown again afterwards.
-            this.starsObject[i].GetComponent<Stars>().DisableStars();
+            this.starsObject[i].DisableStars();
         }
         EnableStars();
         
@@ -40,7 +40,7 @@ public class StarsInitializer : Singleton<StarsInitializer>
             errorManager.ShowErrorMessage("LevelListObject is missing in inspector!");
             return;
         }
-        int totalStarsCount = 0; ;
+        int totalStarsCount = 0;
         // The total is the sum of missions across all levels, e.g. levels of 4 and 6 missions give
         // 10 slots.
         for (int i = 0; i < levelListObject.levels.Count; i++)
@@ -123,7 +123,7 @@ public class StarsInitializer : Singleton<StarsInitializer>
         for(int i = 0; i < temp.Length; i++)
         {
             if (starsObject[i] == null) continue;
-            this.starsObject[i].GetComponent<Stars>().ActivateStars(temp[i]);
+            this.starsObject[i].ActivateStars(temp[i]);
         }
         
         
@@ -137,7 +137,7 @@ public class StarsInitializer : Singleton<StarsInitializer>
     [ContextMenu("Generate Array")]
     private void GenerateArray()
     {
-        int totalStarsCount = 0; ;
+        int totalStarsCount = 0;
         for (int i = 0; i < levelListObject.levels.Count; i++)
         {
             totalStarsCount += levelListObject.levels[i].missionList.missions.Count;
