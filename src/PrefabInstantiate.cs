@@ -10,10 +10,10 @@ public class PrefabInstantiate : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject A = Instantiate(GoToInstantiate);
+        GameObject spawned = Instantiate(GoToInstantiate);
         // The spawned prefab's LightmapSave is appended, so its baked lighting loads together with
         // any entries set in the inspector.
-        Loaders.Add(A.GetComponent<LightmapSave>());
+        Loaders.Add(spawned.GetComponent<LightmapSave>());
         LightmapLoad.LoadLightmap(Loaders);
     }
 

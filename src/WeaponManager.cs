@@ -218,16 +218,16 @@ public class WeaponManager : MonoBehaviour
     /// </summary>
     /// <param name="t">animators Text reference</param>
     /// <param name="text">text to be displayed</param>
-    /// <param name="imageSprite">image component that shows the sprite</param>
+    /// <param name="buttonImage">image component that shows the sprite</param>
     /// <param name="weaponStatusSprite">weapon status sprite i.e current weapon or unclocked or lucked</param>
     /// <remarks>if weapon weaponCurrentIcon is empty then only text is being update</remarks>
-    private void UpdateUI(Text t,string text,Image imageSprite,Sprite weaponStatusSprite)
+    private void UpdateUI(Text t,string text,Image buttonImage,Sprite weaponStatusSprite)
     {
         t.text = text;
         // The status sprite is shown as well when a current icon is configured in the weapon list.
         if (weaponList.weaponCurrentIcon != null)
         {
-            imageSprite.sprite = weaponStatusSprite;
+            buttonImage.sprite = weaponStatusSprite;
         }
     }
 
@@ -276,7 +276,7 @@ public class WeaponManager : MonoBehaviour
         {
             // One button per weapon list entry, added in list order under the content transform.
             var go = Instantiate(storeButtonPrefab);
-             go.transform.SetParent(weaponContentTransform.transform);
+             go.transform.SetParent(weaponContentTransform);
         }
     }
 
@@ -345,10 +345,10 @@ public class WeaponManager : MonoBehaviour
         ButtonState(activeWeapon);
 
         //update ui both text and image
-        Image imageSprite = weaponContentTransform.GetChild(selectedWeapon).GetComponent<Image>();
+        Image buttonImage = weaponContentTransform.GetChild(selectedWeapon).GetComponent<Image>();
         // Looks the button up again by the selected index, which ties child order to weapon order.
-        Text textText = weaponContentTransform.GetChild(selectedWeapon).GetComponentInChildren<Text>();
-        UpdateUI(textText, "当前!", imageSprite, weaponList.weaponCurrentIcon);
+        Text buttonText = weaponContentTransform.GetChild(selectedWeapon).GetComponentInChildren<Text>();
+        UpdateUI(buttonText, "当前!", buttonImage, weaponList.weaponCurrentIcon);
 
         //saving all the updated value
         SaveManager.Instance.Save();
@@ -381,9 +381,9 @@ public class WeaponManager : MonoBehaviour
         ButtonState(activeWeapon);
 
         //update ui both text and image
-        Image imageSprite = weaponContentTransform.GetChild(1).GetComponent<Image>();
-        Text textText = weaponContentTransform.GetChild(1).GetComponentInChildren<Text>();
-        UpdateUI(textText, "当前!", imageSprite, weaponList.weaponCurrentIcon);
+        Image buttonImage = weaponContentTransform.GetChild(1).GetComponent<Image>();
+        Text buttonText = weaponContentTransform.GetChild(1).GetComponentInChildren<Text>();
+        UpdateUI(buttonText, "当前!", buttonImage, weaponList.weaponCurrentIcon);
 
         //saving all the updated value
         SaveManager.Instance.Save();
